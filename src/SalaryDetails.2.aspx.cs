@@ -267,9 +267,9 @@ public partial class SalaryDetails_SalaryDetails : BasePage
         }
         else
         {
-            // With no stored salary record, the ID is set to " -1" and all salary and income boxes
+            // With no stored salary record, the ID is set to "-1" and all salary and income boxes
             // are emptied, but tax withheld from the current deduction record is still shown.
-            hdnSalaryDetID.Value = " -1";
+            hdnSalaryDetID.Value = "-1";
             txtBasicSalary.Text = string.Empty;
             txtTaxableAllowance.Text = string.Empty;
             txtPerkAccUnfurnished.Text = string.Empty;

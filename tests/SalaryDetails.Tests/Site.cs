@@ -6,6 +6,7 @@ using System.Net;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Hosting;
+using Jalsano.WebLicense;
 using Xunit;
 
 namespace SalaryDetails.Tests
@@ -22,6 +23,21 @@ namespace SalaryDetails.Tests
             File.Copy(Built, Path.Combine(Root, "bin", Path.GetFileName(Built)), true);
             File.Delete(Path.Combine(Root, "App_Data", "SalaryDetails.db"));
             return (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", Root);
+        }
+
+        /// <summary>A new employee of branch 1, as the deductee screens would enter it.</summary>
+        public static int Employee(string name, string employeeNo = "", int deducteeType = 0, int gender = 0, int isIndividual = 1)
+        {
+            return Convert.ToInt32(Host.Scalar("INSERT INTO Deductee (BranchID, Name, EmployeeNo, PAN, DeducteeType, Gender, IsIndividual) VALUES (1, @Name, @No, 'ABCDE1234F', @Type, @Gender, @Individual); SELECT last_insert_rowid();",
+                "@Name", name, "@No", employeeNo, "@Type", deducteeType, "@Gender", gender, "@Individual", isIndividual));
+        }
+
+        /// <summary>The screen, licensed with the features given, showing the employee loaded.</summary>
+        public static Browser Loaded(int deducteeID, params Access[] features)
+        {
+            Host.Licence("2018-19", new[] { Access.ShowSalary }.Concat(features).ToArray());
+            Host.Execute("INSERT INTO Deductor (BranchID, Name) SELECT 1, 'Deductor' WHERE NOT EXISTS (SELECT 1 FROM Deductor WHERE BranchID = 1)");
+            return new Browser().Get().Post("btnLoad", "hdnDeducteeID", deducteeID.ToString(), "hdnIsLoaded", "True");
         }
     }
 
