@@ -51,7 +51,7 @@
     <tr id="rowEmpDetails"><td colspan="2"><asp:Label ID="lblEmpDetails" runat="server" /></td></tr>
     <tr><td colspan="2"><asp:Label ID="lblSalModificationBlock" runat="server" Visible="false" Text="Modification of salary details is blocked." /></td></tr>
   </table>
-  <table class="form">
+  <table class="form" onkeyup="CalculateValues();">
     <tr><td>1. Gross Salary</td><td></td></tr>
     <tr><td>(a) Salary as per provisions contained in section 17(1)</td><td><asp:TextBox ID="txtBasicSalary" runat="server" CssClass="amount" /></td></tr>
     <tr><td>Taxable allowances</td><td><asp:TextBox ID="txtTaxableAllowance" runat="server" CssClass="amount" /></td></tr>
@@ -137,10 +137,10 @@
     <tr><td>Section</td><td><asp:DropDownList ID="cmbSection" runat="server" AutoPostBack="true" OnSelectedIndexChanged="cmbSection_SelectedIndexChanged" />
       <asp:Button ID="btn80CDetails" runat="server" Text="80C Details" OnClientClick="Show80CPanel(1); return false;" /></td></tr>
     <tr><td><asp:Label ID="lblMaxLimit" runat="server" Text="Maximum limit" Visible="false" /></td>
-      <td onclick="EnableDisable();"><asp:RadioButton ID="rbnValue1" runat="server" GroupName="MaxLimit" Visible="false" />
+      <td onclick="EnableDisable(true);"><asp:RadioButton ID="rbnValue1" runat="server" GroupName="MaxLimit" Visible="false" />
         <asp:RadioButton ID="rbnValue2" runat="server" GroupName="MaxLimit" Visible="false" />
         <asp:RadioButton ID="rbnValue3" runat="server" GroupName="MaxLimit" Visible="false" /></td></tr>
-    <tr><td>Gross amount</td><td><asp:TextBox ID="txtGrossAmount" runat="server" CssClass="amount" onkeyup="EnableDisable();" /></td></tr>
+    <tr><td>Gross amount</td><td><asp:TextBox ID="txtGrossAmount" runat="server" CssClass="amount" onkeyup="EnableDisable(true);" /></td></tr>
     <tr><td>Qualifying amount</td><td><asp:TextBox ID="txtQualifyingAmount" runat="server" CssClass="amount" onkeyup="EnableDisable();" /></td></tr>
     <tr><td>Deductible amount</td><td><asp:TextBox ID="txtDeductibleAmount" runat="server" CssClass="amount" onkeyup="EnableDisable();" /></td></tr>
     <tr><td>Remarks</td><td><asp:TextBox ID="txtRemarks" runat="server" /></td></tr>
