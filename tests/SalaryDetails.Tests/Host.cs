@@ -5,6 +5,7 @@ using System.Configuration;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Hosting;
 using Jalsano;
@@ -49,6 +50,11 @@ namespace SalaryDetails.Tests
             settings[key] = value;
         }
 
+        public string Encrypt(string value)
+        {
+            return Jalsano.Security.QueryStringCrypto.Encrypt(value);
+        }
+
         public int Execute(string sql, params object[] parameters)
         {
             return Database.Execute(sql, parameters);
@@ -85,7 +91,8 @@ namespace SalaryDetails.Tests
 
             public override string GetHttpVerbName() { return verb; }
             public override string GetUriPath() { return path; }
-            public override string GetFilePath() { return path; }
+            public override string GetFilePath() { return Regex.Match(path, @"^.*?\.\w+(?=/|$)").Value; }
+            public override string GetPathInfo() { return path.Substring(GetFilePath().Length); }
             public override byte[] GetPreloadedEntityBody() { return body; }
             public override int GetPreloadedEntityBodyLength() { return body.Length; }
             public override bool IsEntireEntityBodyIsPreloaded() { return true; }
