@@ -1,5 +1,15 @@
+using System.Web.UI;
+
 public partial class SalaryDetails_SalaryDetails : BasePage
 {
+    // Mono validates the post of a radio group even when none of its options is checked, as
+    // when OK is pressed without a limit option: that empty post is registered as valid too.
+    protected override void Render(HtmlTextWriter writer)
+    {
+        ClientScript.RegisterForEventValidation(rbnValue1.UniqueID.Substring(0, rbnValue1.UniqueID.LastIndexOf('$') + 1) + rbnValue1.GroupName, null);
+        base.Render(writer);
+    }
+
     private bool IsPensioner;
     private int _salaryDetID;
     private double grsAmount;

@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.Configuration;
 using System.IO;
 using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
+using System.Web.Configuration;
 using System.Web.Hosting;
 using Jalsano;
 using Jalsano.TDS.BusinessLayer;
@@ -42,10 +42,10 @@ namespace SalaryDetails.Tests
                 ApplicationHelper.Current.License.Features[financialYear].AccessControls[access] = Array.IndexOf(granted, access) >= 0;
         }
 
-        /// <summary>What the earlier screens chose, for sessions that start from now on.</summary>
+        /// <summary>What the earlier screens chose, for the screen's sessions that start from now on.</summary>
         public void Setting(string key, string value)
         {
-            NameValueCollection settings = ConfigurationManager.AppSettings;
+            NameValueCollection settings = (NameValueCollection)WebConfigurationManager.GetSection("appSettings", "/SalaryDetails/SalaryDetails.aspx");
             typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(settings, false, null);
             settings[key] = value;
         }

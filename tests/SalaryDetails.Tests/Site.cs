@@ -124,6 +124,12 @@ namespace SalaryDetails.Tests
             return Send("POST", Page, string.Join("&", fields.Select(f => HttpUtility.UrlEncode(f.Key) + "=" + HttpUtility.UrlEncode(f.Value))));
         }
 
+        /// <summary>Picks the value in an AutoPostBack list.</summary>
+        public Browser Change(string id, string value)
+        {
+            return Post("__doPostBack:" + NameOf(id), id, value);
+        }
+
         /// <summary>The postback target of the repeater link with that id whose row holds the text.</summary>
         public string Link(string id, int row)
         {
