@@ -7,7 +7,8 @@ using Mono.Data.Sqlite;
 
 namespace Jalsano.TDS.BusinessLayer
 {
-    /// <summary>The program's SQLite database in App_Data, made on first use from the shipped
+    /// <summary>The program's SQLite database in App_Data (or the application's DataDirectory,
+    /// where that is set), made on first use from the shipped
     /// SalaryDetails.sql (schema and reference data). Values always go in as parameters, given
     /// as name and value pairs: "@DeducteeID", 5.</summary>
     public static class Database
@@ -21,7 +22,7 @@ namespace Jalsano.TDS.BusinessLayer
 
         public static SqliteConnection Open()
         {
-            string file = Path.Combine(Folder, "SalaryDetails.db");
+            string file = Path.Combine((string)AppDomain.CurrentDomain.GetData("DataDirectory") ?? Folder, "SalaryDetails.db");
             lock (creating)
             {
                 if (!File.Exists(file))

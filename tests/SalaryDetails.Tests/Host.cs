@@ -50,6 +50,11 @@ namespace SalaryDetails.Tests
             settings[key] = value;
         }
 
+        public void DataDirectory(string folder)
+        {
+            AppDomain.CurrentDomain.SetData("DataDirectory", folder);
+        }
+
         public string Encrypt(string value)
         {
             return Jalsano.Security.QueryStringCrypto.Encrypt(value);

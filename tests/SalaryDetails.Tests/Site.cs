@@ -11,7 +11,7 @@ using Xunit;
 
 namespace SalaryDetails.Tests
 {
-    /// <summary>The site in process, with a database made anew for the test run.</summary>
+    /// <summary>The site in process, with a database of its own made anew for the test run.</summary>
     public class Site
     {
         private static readonly string Built = new Uri(typeof(Site).Assembly.CodeBase).LocalPath;
@@ -21,8 +21,11 @@ namespace SalaryDetails.Tests
         private static Host Start()
         {
             File.Copy(Built, Path.Combine(Root, "bin", Path.GetFileName(Built)), true);
-            File.Delete(Path.Combine(Root, "App_Data", "SalaryDetails.db"));
-            return (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", Root);
+            Host host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", Root);
+            string data = Path.Combine(Path.GetTempPath(), "SalaryDetails.Tests." + Guid.NewGuid());
+            Directory.CreateDirectory(data);
+            host.DataDirectory(data);
+            return host;
         }
 
         /// <summary>A new employee of branch 1, as the deductee screens would enter it.</summary>
