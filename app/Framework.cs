@@ -57,7 +57,6 @@ namespace Jalsano.Framework
     }
 
     /// <summary>What the user chose on the larger program's earlier screens, kept in the session.</summary>
-    [Serializable]
     public class SessionHelper
     {
         public static SessionHelper Current
