@@ -26,11 +26,12 @@ public partial class SalaryDetails_SalaryDetails : BasePage
         Literal _title = new Literal() { Text = "<link href=\"" + Page.ResolveUrl("~/App_Themes/Standard/" + Session["SelectTheme"].ToString()) + "\"  \r\n            type=\"text/css\" rel=\"stylesheet\" />" };
         Page.Header.Controls.Add(_title);
 
+        btnSave.Enabled = CheckAccessForControl("F24QSalary", "Save");
         if (ApplicationHelper.Current.License.Features[SessionHelper.Current.FinancialYear].AccessControls[Access.BlockSalModifications] &&
             !SessionHelper.Current.AuthenticationService.AuthenticatedUser.IsSuperAdmin)
         {
             DefaultSettings _defaultSettings = new DefaultSettingsFacade().GetDefaultSettings();
-            btnSave.Enabled = !_defaultSettings.BlockSalModification;
+            btnSave.Enabled = btnSave.Enabled && !_defaultSettings.BlockSalModification;
             btnOkDeductionUc.Enabled = !_defaultSettings.BlockSalModification;
             btnOkMoreDetails.Enabled = !_defaultSettings.BlockSalModification;
             btnOkOtherIncomeDetails.Enabled = !_defaultSettings.BlockSalModification;
@@ -40,7 +41,6 @@ public partial class SalaryDetails_SalaryDetails : BasePage
             btnSaveChapterVIA80C.Enabled = !_defaultSettings.BlockSalModification;
             lblSalModificationBlock.Visible = _defaultSettings.BlockSalModification;
         }
-        btnSave.Enabled = CheckAccessForControl("F24QSalary", "Save");
         rowExemptedAllowance.Visible = ApplicationHelper.Current.License.Features[SessionHelper.Current.FinancialYear].AccessControls[Access.ShowSalExemptedAllowances] && Jalsano.Framework.Common.ConvertToInt(SessionHelper.Current.FinYear) < 2018;
         if (rowExemptedAllowance.Visible)
             trExmptedAP.Visible = false;
