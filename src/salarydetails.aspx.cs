@@ -237,7 +237,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
         _salaryDetail.ManualSurcharge = Jalsano.Framework.Common.ConvertToDouble(txtWithoutDedDetailsSurcharge.Text);
         _salaryDetail.ManualCess = Jalsano.Framework.Common.ConvertToDouble(txtWithoutDedDetailsCess.Text);
         _salaryDetail.TotalTDS = Jalsano.Framework.Common.ConvertToDouble(txtTotalTDS.Text);
-        _salaryDetail.TaxPayable = txtTaxPayable.Text.Contains("(") ? Jalsano.Framework.Common.ConvertToDouble(txtTaxPayable.Text.Substring(1, (txtTaxPayable.Text.Length - 2))) : Jalsano.Framework.Common.ConvertToDouble(txtTaxPayable.Text);
+        _salaryDetail.TaxPayable = txtTaxPayable.Text.Contains("(") ? -Jalsano.Framework.Common.ConvertToDouble(txtTaxPayable.Text.Substring(1, (txtTaxPayable.Text.Length - 2))) : Jalsano.Framework.Common.ConvertToDouble(txtTaxPayable.Text);
 
         _salaryDetID = new SalaryDetailsFacade().SaveSalaryDetail(_salaryDetail);
         if (_salaryDetID > 0)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 namespace SalaryDetails.Tests
@@ -6,13 +7,13 @@ namespace SalaryDetails.Tests
     [Collection("Site")]
     public class SaveLoadTests
     {
-        private static Browser Save(Browser browser, string name)
+        private static Browser Save(Browser browser, string name, params string[] changed)
         {
-            return browser.Post("btnSave", "txtName", name, "txtBasicSalary", "600000", "txtTaxableAllowance", "50000", "txtGrossSalary", "650000",
+            return browser.Post("btnSave", new[] { "txtName", name, "txtBasicSalary", "600000", "txtTaxableAllowance", "50000", "txtGrossSalary", "650000",
                 "txtPT", "2500", "txtSD", "40000", "txtDeductionUnderSection16", "42500", "txtIncomefromSalaries", "607500",
                 "txtGrossTotalIncome", "607500", "txtTotalTaxableIncome", "607500", "txtTaxOnTotalIncome", "34000", "txtEduCess", "1360",
                 "txtTotalITPayable", "35360", "txtNetTaxPayable", "35360", "txtTDSITDeducted", "20000", "txtEducationCessDeducted", "800",
-                "txtTotalTDS", "20800", "txtTaxPayable", "14560");
+                "txtTotalTDS", "20800", "txtTaxPayable", "14560" }.Concat(changed).ToArray());
         }
 
         [Fact]
@@ -32,6 +33,17 @@ namespace SalaryDetails.Tests
             Assert.Equal("20000", browser.Value("txtTDSITDeducted"));
             Assert.Equal("20800", browser.Value("txtTotalTDS"));
             Assert.Equal("14560", browser.Value("txtTaxPayable"));
+            Assert.DoesNotContain("mismatched", browser.Html);
+        }
+
+        [Fact]
+        public void ARefundIsSavedAsARefund()
+        {
+            int id = Site.Employee("Asif Ali");
+            Site.Host.Execute("INSERT INTO Deduction (DeducteeID, IncomeTax, EducationCess, TaxDeducted) VALUES (@ID, 71500, 2860, 74360)", "@ID", id);
+            Browser browser = Save(Site.Loaded(id), "Asif Ali", "txtTDSITDeducted", "71500", "txtEducationCessDeducted", "2860", "txtTotalTDS", "74360", "txtTaxPayable", "(39000)");
+            browser.Post("btnLoad", "hdnDeducteeID", id.ToString(), "hdnIsLoaded", "True");
+            Assert.Equal("(39000)", browser.Value("txtTaxPayable"));
             Assert.DoesNotContain("mismatched", browser.Html);
         }
 
