@@ -390,6 +390,17 @@ public partial class SalaryDetails_SalaryDetails : BasePage
 
         CalculateTax();
     }
+    protected void btnDeleteTDSMadeDetails_Click(object sender, EventArgs e)
+    {
+        // Clears the tax by previous employers and without deduction details, so the totals are
+        // this employer's deductions alone.
+        txtPrevEmpIncTax.Text = txtPrevEmpSurcharge.Text = txtPrevEmpCess.Text = txtPrevEmpTotal.Text = string.Empty;
+        txtWithoutDedDetailsIncTax.Text = txtWithoutDedDetailsSurcharge.Text = txtWithoutDedDetailsCess.Text = txtWithoutDedDetailsTotal.Text = string.Empty;
+        txtTotalDedDetailsIncTax.Text = txtWithDedDetailsIncTax.Text;
+        txtTotalDedDetailsSurcharge.Text = txtWithDedDetailsSurcharge.Text;
+        txtTotalDedDetailsCess.Text = txtWithDedDetailsCess.Text;
+        txtTotalDedDetailsTotal.Text = hdnTotalTDS.Value = txtWithDedDetailsTotal.Text;
+    }
     protected void btnCloseTDSMadeDetails_Click(object sender, EventArgs e)
     {
         mvwSalaryDetails.ActiveViewIndex = 0;

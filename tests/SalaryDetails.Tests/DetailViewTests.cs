@@ -74,5 +74,21 @@ namespace SalaryDetails.Tests
             Assert.Equal("20800", browser.Value("txtNetTaxPayable"));
             Assert.Equal("(6200)", browser.Value("txtTaxPayable"));
         }
+
+        [Fact]
+        public void TdsMadeDeleteLeavesThisEmployersDeductions()
+        {
+            int id = Site.Employee("Nisha Bose");
+            Site.Host.Execute("INSERT INTO Deduction (DeducteeID, IncomeTax, EducationCess, TaxDeducted) VALUES (@ID, 20000, 800, 20800)", "@ID", id);
+            Browser browser = Site.Loaded(id).Post("btnTDSMadeDetails");
+            browser.Post("btnDeleteTDSMadeDetails", "txtPrevEmpIncTax", "6000", "txtPrevEmpTotal", "6000", "txtWithoutDedDetailsCess", "100", "txtWithoutDedDetailsTotal", "100",
+                "txtTotalDedDetailsIncTax", "26000", "txtTotalDedDetailsCess", "900", "txtTotalDedDetailsTotal", "26900", "hdnTotalTDS", "26900");
+            Assert.Equal("", browser.Value("txtPrevEmpIncTax"));
+            Assert.Equal("", browser.Value("txtWithoutDedDetailsCess"));
+            Assert.Equal("20000", browser.Value("txtTotalDedDetailsIncTax"));
+            Assert.Equal("800", browser.Value("txtTotalDedDetailsCess"));
+            Assert.Equal("20800", browser.Value("txtTotalDedDetailsTotal"));
+            Assert.Equal("20800", browser.Post("btnOkTDSMadeDetails").Value("txtTotalTDS"));
+        }
     }
 }

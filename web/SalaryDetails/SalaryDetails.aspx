@@ -258,7 +258,7 @@
       <td><asp:TextBox ID="txtTotalDedDetailsTotal" runat="server" CssClass="amount" /></td></tr>
   </table>
   <asp:Button ID="btnOkTDSMadeDetails" runat="server" Text="OK" OnClick="btnOkTDSMadeDetails_Click" />
-  <asp:Button ID="btnDeleteTDSMadeDetails" runat="server" Text="Delete" />
+  <asp:Button ID="btnDeleteTDSMadeDetails" runat="server" Text="Delete" OnClientClick="return OnDelete('Are you sure you want to Delete this record ?');" OnClick="btnDeleteTDSMadeDetails_Click" />
   <asp:Button ID="btnCloseTDSMadeDetails" runat="server" Text="Close" OnClick="btnCloseTDSMadeDetails_Click" />
 </asp:View>
 </asp:MultiView>
