@@ -275,6 +275,10 @@ public partial class SalaryDetails_SalaryDetails : BasePage, IRequiresSessionSta
         {
             C80DetailsPanel.Height = new Unit(150);
         }
+        // The view shows the section 3 row and the totals as the items left them, as when a
+        // section is chosen.
+        LoadChapterVIADetails((List<ChapterVIADetails>)Session["DeductionUC6A"]);
+        SetColor();
     }
     #endregion
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Text.RegularExpressions;
 using Jalsano.WebLicense;
 using Xunit;
 
@@ -69,6 +71,25 @@ namespace SalaryDetails.Tests
 
             browser.Post("btnClose").Post("btnDeductionUc");
             Assert.Equal("30000", browser.Value("txtTotalDeductible"));
+        }
+
+        [Fact]
+        public void ItemWise80CReachesTheTotalDeductionsByOkAndByClose()
+        {
+            Func<Browser> withItems = () =>
+            {
+                Browser browser = Site.Loaded(Site.Employee("Gopal Das")).Post("btnDeductionUc").Change("cmbSection", "6");
+                browser.Post("btnOkDeductionUc", "txtGrossAmount", "20000", "txtQualifyingAmount", "20000", "txtDeductibleAmount", "20000").Change("cmbSection", "3");
+                foreach (string[] item in new[] { new[] { "1", "70000" }, new[] { "2", "50000" }, new[] { "6", "60000" } })
+                    browser.Post("btnSaveChapterVIA80C", "ddlParticulars", item[0], "txt80CGross", item[1], "txt80CQualifying", item[1], "txt80CDeductible", item[1]);
+                return browser;
+            };
+            Browser byOk = withItems();
+            Assert.Equal("180000", byOk.Value("txtGrossAmount"));
+            Assert.Contains("disabled", Regex.Match(byOk.Html, "<input[^>]*id=\"txtDeductibleAmount\"[^>]*>").Value);
+            Assert.Equal("170000", byOk.Value("txtTotalDeductible"));
+            Assert.Equal("170000", byOk.Post("btnOkDeductionUc").Post("btnClose").Value("txtTotalDeductions"));
+            Assert.Equal("170000", withItems().Post("btnClose").Value("txtTotalDeductions"));
         }
     }
 }
