@@ -195,15 +195,15 @@ public partial class SalaryDetails_SalaryDetails : BasePage
             // the section has no entry yet.
             int adxDeduc = l_DeductionDetails.FindIndex(abc => abc.SalarySectionID == sectionID);
 
-            // The raw gross for sections 18 and 25 is also kept in hidden fields, because
+            // The gross for sections 18 and 25 is also kept in hidden fields, because
             // btnClose_Click adds them into other income.
             if (sectionID == 18)
             {
-                hdn80TTA.Value = txtGrossAmount.Text;
+                hdn80TTA.Value = Convert.ToString(Common.ConvertToDouble(txtGrossAmount.Text));
             }
             else if (sectionID == 25)
             {
-                hdn80TTB.Value = txtGrossAmount.Text;
+                hdn80TTB.Value = Convert.ToString(Common.ConvertToDouble(txtGrossAmount.Text));
             }
 
             if (adxDeduc == -1)

@@ -42,6 +42,7 @@ namespace SalaryDetails.Tests
             Assert.Equal("70000", browser.Value("txtTotalGross"));
             browser.Change("cmbSection", "23").Post("btnOkDeductionUc", "txtGrossAmount", "0");
             Assert.Equal("30000", browser.Value("txtTotalDeductible"));
+            browser.Change("cmbSection", "18").Post("btnOkDeductionUc", "txtGrossAmount", "ten thousand");
 
             browser.Post("btnClose");
             Assert.Equal("30000", browser.Value("txtTotalDeductions"));
