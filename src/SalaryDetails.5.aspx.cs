@@ -304,7 +304,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
     }
     private void DisplayReliefUS89Details()
     {
-        List<ReliefUS89Details> ReliefUS89DetailsList = (List<ReliefUS89Details>)ViewState["ReliefUS89Details"];
+        List<ReliefUS89Details> ReliefUS89DetailsList = ViewState["ReliefUS89Details"] != null ? (List<ReliefUS89Details>)ViewState["ReliefUS89Details"] : new List<ReliefUS89Details>();
 
         rptrRelief.DataSource = ReliefUS89DetailsList.OrderBy(item => item.FinYear);
         rptrRelief.DataBind();
