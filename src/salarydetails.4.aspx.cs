@@ -393,12 +393,13 @@ public partial class SalaryDetails_SalaryDetails : BasePage
 
         ObjMoreDetails.superannuationName = txtSAFName.Text.Trim();
         // A blank date is saved as Common.DefaultDate, which the load path then shows as blank
-        // again. Non-blank text that does not parse throws here.
+        // again. A non-blank date that does not parse throws here; an amount that does not parse
+        // is saved as 0.
         ObjMoreDetails.ContributionFrom = Convert.ToDateTime(txtSAFContributionFrom.Text.Trim() == "" ? Common.DefaultDate.ToString() : txtSAFContributionFrom.Text.Trim());
         ObjMoreDetails.ContributionTo = Convert.ToDateTime(txtSAFContributionTo.Text.Trim() == "" ? Common.DefaultDate.ToString() : txtSAFContributionTo.Text.Trim());
-        ObjMoreDetails.ContributionRepaid = Convert.ToDouble(txtSAFContributionRepaid.Text.Trim() == "" ? "0" : txtSAFContributionRepaid.Text.Trim());
-        ObjMoreDetails.AverageTaxRate = Convert.ToDouble(txtSAFAvgTaxRate.Text.Trim() == "" ? "0" : txtSAFAvgTaxRate.Text.Trim());
-        ObjMoreDetails.TaxDeducted = Convert.ToDouble(txtSAFTaxDeducted.Text.Trim() == "" ? "0" : txtSAFTaxDeducted.Text.Trim());
+        ObjMoreDetails.ContributionRepaid = Common.ConvertToDouble(txtSAFContributionRepaid.Text);
+        ObjMoreDetails.AverageTaxRate = Common.ConvertToDouble(txtSAFAvgTaxRate.Text);
+        ObjMoreDetails.TaxDeducted = Common.ConvertToDouble(txtSAFTaxDeducted.Text);
 
 
         items.Add(ObjMoreDetails);

@@ -30,7 +30,7 @@ namespace SalaryDetails.Tests
             int id = Site.Employee("Kavya Jain");
             Browser browser = Site.Loaded(id).Post("btnMoreDetails");
             browser.Post("btnOkMoreDetails", "txtPANLL1", "AAAPL1234C", "txtNameLL1", "Lata Landlord", "txtPANL2", "AAACB5678D", "txtNameL2", "City Bank",
-                "txtSAFName", "Staff Fund", "txtSAFContributionFrom", "01/04/2018", "txtSAFContributionRepaid", "1500.5");
+                "txtSAFName", "Staff Fund", "txtSAFContributionFrom", "01/04/2018", "txtSAFContributionRepaid", "1500.5", "txtSAFAvgTaxRate", "ten");
             browser.Post("btnSave").Post("btnLoad", "hdnDeducteeID", id.ToString(), "hdnIsLoaded", "True").Post("btnMoreDetails");
             Assert.Equal("AAAPL1234C", browser.Value("txtPANLL1"));
             Assert.Equal("Lata Landlord", browser.Value("txtNameLL1"));
@@ -39,6 +39,7 @@ namespace SalaryDetails.Tests
             Assert.Equal("01/04/2018", browser.Value("txtSAFContributionFrom"));
             Assert.Equal("", browser.Value("txtSAFContributionTo"));
             Assert.Equal("1500.5", browser.Value("txtSAFContributionRepaid"));
+            Assert.Equal("", browser.Value("txtSAFAvgTaxRate"));
             Assert.Equal("", browser.Value("txtSAFTaxDeducted"));
         }
 
