@@ -96,6 +96,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
         {
             // On failure the delete flag is reset so the next add issues a fresh row number.
             reliefUS89DeleteClicked = false;
+            ShowAlertMessage("Saving failed.");
         }
     }
     protected void btnReliefClose_Click(object sender, EventArgs e)

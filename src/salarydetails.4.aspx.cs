@@ -469,6 +469,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
         catch (Exception ex)
         {
             section10EditDeleteClicked = false;
+            ShowAlertMessage("Saving failed.");
         }
     }
 
