@@ -18,8 +18,6 @@ using System.Data.SqlClient;
 using OfficeOpenXml;
 using OfficeOpenXml.Style;
 using Jalsano.Security;
-using OfficeOpenXml;
-using OfficeOpenXml.Style;
 
 public partial class SalaryDetails_SalaryDetails : BasePage
 {
@@ -466,7 +464,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
             // row.
             section10EditDeleteClicked = false;
         }
-        catch (Exception ex)
+        catch (Exception)
         {
             section10EditDeleteClicked = false;
             ShowAlertMessage("Saving failed.");
@@ -516,7 +514,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
                     break;
             }
         }
-        catch (Exception ex)
+        catch (Exception)
         {
             section10EditDeleteClicked = false;
         }

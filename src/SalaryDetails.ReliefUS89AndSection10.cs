@@ -92,7 +92,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
             // turned off.
             txtReliefUnderSection89.Enabled = false;
         }
-        catch (Exception ex)
+        catch (Exception)
         {
             // On failure the delete flag is reset so the next add issues a fresh row number.
             reliefUS89DeleteClicked = false;
@@ -128,7 +128,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
                     break;
             }
         }
-        catch (Exception ex)
+        catch (Exception)
         {
             reliefUS89DeleteClicked = false;
         }
