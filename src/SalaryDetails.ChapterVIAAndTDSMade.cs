@@ -193,7 +193,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
             int sectionID = Convert.ToInt32(cmbSection.SelectedValue);
             // Each section appears at most once in the session list, and FindIndex returns -1 when
             // the section has no entry yet.
-            int adxDeduc = l_DeductionDetails.FindIndex(abc => abc.SalarySectionID == sectionID);
+            int sectionIndex = l_DeductionDetails.FindIndex(item => item.SalarySectionID == sectionID);
 
             // The gross for sections 18 and 25 is also kept in hidden fields, because
             // btnClose_Click adds them into other income.
@@ -206,7 +206,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
                 hdn80TTB.Value = Convert.ToString(Common.ConvertToDouble(txtGrossAmount.Text));
             }
 
-            if (adxDeduc == -1)
+            if (sectionIndex == -1)
             {
                 // A new section entry is only added when its gross amount is positive, so the list
                 // never holds empty sections.
@@ -224,7 +224,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
             }
             else
             {
-                ChapterVIADetails l_Deduction = l_DeductionDetails[adxDeduc];
+                ChapterVIADetails l_Deduction = l_DeductionDetails[sectionIndex];
 
                 if (Common.ConvertToDouble(txtGrossAmount.Text) > 0.0)
                 {
@@ -247,7 +247,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
                 {
                     // A gross amount of zero or less on an existing section deletes that entry
                     // instead of storing zeros.
-                    l_DeductionDetails.RemoveAt(adxDeduc);
+                    l_DeductionDetails.RemoveAt(sectionIndex);
                     this.Session["DeductionUC6A"] = l_DeductionDetails;
                 }
             }
@@ -375,17 +375,17 @@ public partial class SalaryDetails_SalaryDetails : BasePage
 
         // The balance is net tax minus the TDS total and is rounded to whole rupees. For example
         // 10500.4 - 12000 = -1499.6, which rounds to -1500 and shows as "(1500)".
-        double l_taxp = Common.ConvertToDouble(txtNetTaxPayable.Text) - Common.ConvertToDouble(txtTotalTDS.Text);
-        l_taxp = Math.Round(l_taxp);
+        double taxPayRefund = Common.ConvertToDouble(txtNetTaxPayable.Text) - Common.ConvertToDouble(txtTotalTDS.Text);
+        taxPayRefund = Math.Round(taxPayRefund);
         // A negative balance is written in brackets without the sign, so the text no longer parses
         // as a negative number.
-        if (l_taxp < 0.0)
+        if (taxPayRefund < 0.0)
         {
-            txtTaxPayable.Text = "(" + Math.Abs(l_taxp) + ")";
+            txtTaxPayable.Text = "(" + Math.Abs(taxPayRefund) + ")";
         }
         else
         {
-            txtTaxPayable.Text = Convert.ToString(l_taxp);
+            txtTaxPayable.Text = Convert.ToString(taxPayRefund);
         }
 
         CalculateTax();

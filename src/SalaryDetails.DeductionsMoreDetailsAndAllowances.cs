@@ -455,7 +455,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
                 section10RowID++;
                 hdnSalaryDetailRowNo.Value = section10RowID.ToString();
             }
-            UpdateSection10CDetail(false, Common.ConvertToInt(hdnSalaryDetailRowNo.Value), Common.ConvertToInt(ddlEASectionName.SelectedValue));
+            UpdateSection10Detail(false, Common.ConvertToInt(hdnSalaryDetailRowNo.Value), Common.ConvertToInt(ddlEASectionName.SelectedValue));
             DisplaySection10Details();
             ClearSection10Details();
             if (!EADetailsPanel.Visible)
@@ -507,7 +507,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
                     hdnSalaryDetailRowNo.Value = e.CommandArgument.ToString();
                     // Delete passes the currently selected dropdown section, not the deleted row's
                     // own section.
-                    UpdateSection10CDetail(true, Common.ConvertToInt(e.CommandArgument.ToString()), Common.ConvertToInt(ddlEASectionName.SelectedValue));
+                    UpdateSection10Detail(true, Common.ConvertToInt(e.CommandArgument.ToString()), Common.ConvertToInt(ddlEASectionName.SelectedValue));
                     DisplaySection10Details();
                     ClearSection10Details();
                     section10EditDeleteClicked = false;
@@ -538,12 +538,12 @@ public partial class SalaryDetails_SalaryDetails : BasePage
         List<Section10Details> items = new SalaryDetailsFacade().GetSection10Names();
         // The first item of each section-name group is kept and later duplicates are removed. The
         // result is one dropdown entry per name, using whichever ID appears first.
-        List<Section10Details> HRAItems = items.Except(items.GroupBy(i => i.SalarySectionName).Select(ss => ss.FirstOrDefault()))
+        List<Section10Details> duplicateItems = items.Except(items.GroupBy(i => i.SalarySectionName).Select(ss => ss.FirstOrDefault()))
                               .ToList();
 
-        List<Section10Details> items1 = items.Except(HRAItems).Distinct().ToList();
+        List<Section10Details> distinctItems = items.Except(duplicateItems).Distinct().ToList();
 
-        ddlEASectionName.DataSource = items1;
+        ddlEASectionName.DataSource = distinctItems;
         ddlEASectionName.DataTextField = "SalarySectionName";
         ddlEASectionName.DataValueField = "SALARYSECTIONID";
         ddlEASectionName.DataBind();

@@ -119,13 +119,13 @@ public partial class SalaryDetails_SalaryDetails : BasePage
             txtOtherIncome.Text = ExtMetClass.FormatString(Convert.ToString(objSalary.OtherIncome));
             txtGrossTotalIncome.Text = ExtMetClass.FormatString(Convert.ToString(objSalary.GrossTotalIncome));
 
-            double dGrpToTestTotalAmtYrAftAu = objSalary.ChapterVIADetails.Where(item => item.SalarySectionID == 3 || item.SalarySectionID == 4 || item.SalarySectionID == 20).Sum(item => item.DeductibleAmount);
+            double pooled80CDeductible = objSalary.ChapterVIADetails.Where(item => item.SalarySectionID == 3 || item.SalarySectionID == 4 || item.SalarySectionID == 20).Sum(item => item.DeductibleAmount);
             // Deductions for salary sections 3, 4 and 20 are pooled and capped together at 150000,
             // e.g. 90000 + 50000 + 30000 = 170000 becomes 150000; all other sections are added
             // uncapped.
-            dGrpToTestTotalAmtYrAftAu = dGrpToTestTotalAmtYrAftAu > 150000 ? 150000 : dGrpToTestTotalAmtYrAftAu;
+            pooled80CDeductible = pooled80CDeductible > 150000 ? 150000 : pooled80CDeductible;
 
-            txtTotalDeductions.Text = ExtMetClass.FormatString(Convert.ToString(objSalary.ChapterVIADetails.Where(item => item.SalarySectionID != 3 && item.SalarySectionID != 4 && item.SalarySectionID != 20).Sum(item => item.DeductibleAmount) + dGrpToTestTotalAmtYrAftAu));
+            txtTotalDeductions.Text = ExtMetClass.FormatString(Convert.ToString(objSalary.ChapterVIADetails.Where(item => item.SalarySectionID != 3 && item.SalarySectionID != 4 && item.SalarySectionID != 20).Sum(item => item.DeductibleAmount) + pooled80CDeductible));
             hdnChapVIATotal.Value = Convert.ToString(objSalary.TotalDedUnderChapter6A);
 
             // Any chapter VI-A list left in session from an earlier deductee is cleared before a
@@ -160,10 +160,10 @@ public partial class SalaryDetails_SalaryDetails : BasePage
             // When the pooled cap was hit, sections 4 and 20 are left out of the other qualifying
             // and deductible totals as well; otherwise only section 3 is left out. Changing the
             // cap above means changing the 150000 tests here too.
-            hdnOtherQualifying.Value = dGrpToTestTotalAmtYrAftAu == 150000 ?
+            hdnOtherQualifying.Value = pooled80CDeductible == 150000 ?
                 objSalary.ChapterVIADetails.Where(item => item.SalarySectionID != 3 && item.SalarySectionID != 4 && item.SalarySectionID != 20).Sum(item => item.QualifyingAmount).ToString() :
                 objSalary.ChapterVIADetails.Where(item => item.SalarySectionID != 3).Sum(item => item.QualifyingAmount).ToString();
-            hdnOtherDeductible.Value = dGrpToTestTotalAmtYrAftAu == 150000 ?
+            hdnOtherDeductible.Value = pooled80CDeductible == 150000 ?
                 objSalary.ChapterVIADetails.Where(item => item.SalarySectionID != 3 && item.SalarySectionID != 4 && item.SalarySectionID != 20).Sum(item => item.DeductibleAmount).ToString() :
                 objSalary.ChapterVIADetails.Where(item => item.SalarySectionID != 3).Sum(item => item.DeductibleAmount).ToString();
 

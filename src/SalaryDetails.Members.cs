@@ -15,7 +15,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
     private double grsAmount;
     private double qualAmount;
     private double dedAmount;
-    private bool setRelieUS89fFields;
+    private bool keepReliefUS89Fields;
 
     // One postback sets these and a later one reads them, so they are kept in ViewState.
     private int section10RowID

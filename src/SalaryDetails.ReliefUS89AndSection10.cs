@@ -77,11 +77,11 @@ public partial class SalaryDetails_SalaryDetails : BasePage
             }
             UpdateReliefUS89Detail(false, Common.ConvertToInt(hdnReliefDetailRowNo.Value));
             DisplayReliefUS89Details();
-            if (!setRelieUS89fFields)
+            if (!keepReliefUS89Fields)
             {
                 ClearReliefUS89Details();
             }
-            setRelieUS89fFields = false;
+            keepReliefUS89Fields = false;
             if (!pnlRelief.Visible)
             {
                 pnlRelief.Visible = true;
@@ -144,7 +144,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
         }
     }
     #endregion
-    private void UpdateSection10CDetail(bool IsDelete, int SalaryDetailRowNo, int Section10DetailID)
+    private void UpdateSection10Detail(bool IsDelete, int SalaryDetailRowNo, int SalarySectionID)
     {
         List<Section10Details> Section10DetailsList = ViewState["Section10Details"] != null ? (List<Section10Details>)ViewState["Section10Details"] : new List<Section10Details>();
         if (IsDelete)
@@ -165,12 +165,12 @@ public partial class SalaryDetails_SalaryDetails : BasePage
             }
             else
             {
-                // The SectionID argument is used only for a new row; an edit reads the section
-                // from the dropdown instead.
+                // The SalarySectionID argument is used only for a new row; an edit reads the
+                // section from the dropdown instead.
                 Section10DetailsList.Add(new Section10Details
                 {
                     SalaryDetailRowNo = SalaryDetailRowNo,
-                    SalarySectionID = Section10DetailID,
+                    SalarySectionID = SalarySectionID,
                     SalaryDetailID = Common.ConvertToInt(hdnSalaryDetID.Value),
                     SalarySectionName = ddlEASectionName.SelectedItem.Text,
                     Amount = Common.ConvertToDouble(txtEAAmount.Text),
@@ -253,12 +253,12 @@ public partial class SalaryDetails_SalaryDetails : BasePage
                 // A new entry is refused when its financial year already exists, which keeps one
                 // relief row per year. The early return leaves ViewState and the relief total
                 // unchanged.
-                int FinanceYearId = ReliefUS89DetailsList.FindIndex(item => item.FinYear == Common.ConvertToInt(ddlReliefFinYear.SelectedValue));
-                if (FinanceYearId != -1)
+                int finYearIndex = ReliefUS89DetailsList.FindIndex(item => item.FinYear == Common.ConvertToInt(ddlReliefFinYear.SelectedValue));
+                if (finYearIndex != -1)
                 {
                     // This flag tells btnReliefAdd_Click to keep the entered values on screen so
                     // the user can pick another year instead of retyping.
-                    setRelieUS89fFields = true;
+                    keepReliefUS89Fields = true;
                     ShowAlertMessage(ddlReliefFinYear.SelectedItem.Text + " Financial Year for Relief Under Section 89 is already taken.\\nPlease select different Financial Year");
                     ddlReliefFinYear.Focus();
                     return;

@@ -23,8 +23,8 @@ public partial class SalaryDetails_SalaryDetails : BasePage
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        Literal _title = new Literal() { Text = "<link href=\"" + Page.ResolveUrl("~/App_Themes/Standard/" + Session["SelectTheme"].ToString()) + "\"  \r\n            type=\"text/css\" rel=\"stylesheet\" />" };
-        Page.Header.Controls.Add(_title);
+        Literal _themeLink = new Literal() { Text = "<link href=\"" + Page.ResolveUrl("~/App_Themes/Standard/" + Session["SelectTheme"].ToString()) + "\"  \r\n            type=\"text/css\" rel=\"stylesheet\" />" };
+        Page.Header.Controls.Add(_themeLink);
 
         btnSave.Enabled = CheckAccessForControl("F24QSalary", "Save");
         if (ApplicationHelper.Current.License.Features[SessionHelper.Current.FinancialYear].AccessControls[Access.BlockSalModifications] &&
