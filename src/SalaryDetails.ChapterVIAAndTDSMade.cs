@@ -216,9 +216,9 @@ public partial class SalaryDetails_SalaryDetails : BasePage
                     l_Deduction.GrossAmount = Common.ConvertToDouble(txtGrossAmount.Text);
                     l_Deduction.QualifyingAmount = Common.ConvertToDouble(txtQualifyingAmount.Text);
                     l_Deduction.DeductibleAmount = Common.ConvertToDouble(txtDeductibleAmount.Text);
-                    l_Deduction.Remarks = Convert.ToString(txtRemarks.Text);
-                    l_Deduction.SalarySectionID = Convert.ToInt32(sectionID);
-                    l_Deduction.SalarySectionName = Convert.ToString(cmbSection.SelectedItem.Text);
+                    l_Deduction.Remarks = txtRemarks.Text;
+                    l_Deduction.SalarySectionID = sectionID;
+                    l_Deduction.SalarySectionName = cmbSection.SelectedItem.Text;
                     l_DeductionDetails.Add(l_Deduction);
                 }
             }
@@ -231,7 +231,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
                     l_Deduction.GrossAmount = Common.ConvertToDouble(txtGrossAmount.Text);
                     l_Deduction.QualifyingAmount = Common.ConvertToDouble(txtQualifyingAmount.Text);
                     l_Deduction.DeductibleAmount = Common.ConvertToDouble(txtDeductibleAmount.Text);
-                    l_Deduction.Remarks = Convert.ToString(txtRemarks.Text);
+                    l_Deduction.Remarks = txtRemarks.Text;
 
                     // This writes the same object back into every slot with a matching section id.
                     // It has no effect when ids are unique, which the add path keeps true.
@@ -288,7 +288,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
             // while the deductible total above still shows 0.
             txtTotalDeductions.Text = (Common.ConvertToDouble(hdnOtherDeductible.Value) + Common.ConvertToDouble(hdn80CDeductible.Value)) == 0.0 ? string.Empty : Convert.ToString(Common.ConvertToDouble(hdnOtherDeductible.Value) + Common.ConvertToDouble(hdn80CDeductible.Value));
         }
-        if (IsPensioner == false)
+        if (!IsPensioner)
         {
             ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "EnableDisable", "EnableDisable();", true);
         }
@@ -363,9 +363,9 @@ public partial class SalaryDetails_SalaryDetails : BasePage
     protected void btnOkTDSMadeDetails_Click(object sender, EventArgs e)
     {
         mvwSalaryDetails.ActiveViewIndex = 0;
-        txtTDSITDeducted.Text = ExtMetClass.FormatString(txtTotalDedDetailsIncTax.Text.ToString());
-        txtTDSSurchargeDeducted.Text = ExtMetClass.FormatString(txtTotalDedDetailsSurcharge.Text.ToString());
-        txtEducationCessDeducted.Text = ExtMetClass.FormatString(txtTotalDedDetailsCess.Text.ToString());
+        txtTDSITDeducted.Text = ExtMetClass.FormatString(txtTotalDedDetailsIncTax.Text);
+        txtTDSSurchargeDeducted.Text = ExtMetClass.FormatString(txtTotalDedDetailsSurcharge.Text);
+        txtEducationCessDeducted.Text = ExtMetClass.FormatString(txtTotalDedDetailsCess.Text);
 
 
         // Total payable here is only tax on income plus cess. The surcharge field is not added in.

@@ -14,8 +14,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage, IRequiresSessionSta
 
     private void LoadChapterVIASections()
     {
-        List<SalarySections> SalarySectionList = new List<SalarySections>();
-        SalarySectionList = new SalaryDetailsFacade().GetSalarySections();
+        List<SalarySections> SalarySectionList = new SalaryDetailsFacade().GetSalarySections();
 
         // Mandatory categories are left out, so only optional sections are offered in the
         // dropdown.
@@ -248,9 +247,9 @@ public partial class SalaryDetails_SalaryDetails : BasePage, IRequiresSessionSta
         // list is stored back in the session.
         if (ChapVIAList.IndexOf(ChapVIAList.Find(it => it.SalarySectionID == 3)) > -1)
         {
-            ChapVIAList.Where(item => item.SalarySectionID == 3).ToList<ChapterVIADetails>().Select(cvia => cvia).ToList<ChapterVIADetails>().ForEach(item => item.GrossAmount = hdn80CGross.Value.ConvertToDouble());
-            ChapVIAList.Where(item => item.SalarySectionID == 3).ToList<ChapterVIADetails>().Select(cvia => cvia).ToList<ChapterVIADetails>().ForEach(item => item.QualifyingAmount = qualifying);
-            ChapVIAList.Where(item => item.SalarySectionID == 3).ToList<ChapterVIADetails>().Select(cvia => cvia).ToList<ChapterVIADetails>().ForEach(item => item.DeductibleAmount = deductible);
+            ChapVIAList.Where(item => item.SalarySectionID == 3).ToList().ForEach(item => item.GrossAmount = hdn80CGross.Value.ConvertToDouble());
+            ChapVIAList.Where(item => item.SalarySectionID == 3).ToList().ForEach(item => item.QualifyingAmount = qualifying);
+            ChapVIAList.Where(item => item.SalarySectionID == 3).ToList().ForEach(item => item.DeductibleAmount = deductible);
         }
         else
         {
@@ -261,7 +260,6 @@ public partial class SalaryDetails_SalaryDetails : BasePage, IRequiresSessionSta
             }
             this.Session["DeductionUC6A"] = ChapVIAList;
         }
-        ChapVIAList = null;
     }
 
     private void Display80CDetails()

@@ -62,7 +62,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
         {
             // A section 3 gross of 150,000 or more shows the capped 150,000 as both qualifying and
             // deductible, whatever is stored. For example, gross 180,000 shows 150,000 / 150,000.
-            if (Convert.ToDouble(chapterVIADetails.GrossAmount) >= 150000)
+            if (chapterVIADetails.GrossAmount >= 150000)
             {
                 txtQualifyingAmount.Text = "150000";
                 txtDeductibleAmount.Text = "150000";
@@ -85,7 +85,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
             txtDeductibleAmount.Text = ExtMetClass.FormatString(Convert.ToString(chapterVIADetails.DeductibleAmount));
         }
 
-        txtRemarks.Text = chapterVIADetails.Remarks != null ? chapterVIADetails.Remarks.ToString() : string.Empty;
+        txtRemarks.Text = chapterVIADetails.Remarks ?? string.Empty;
 
         rbnValue1.Visible = false;
         rbnValue2.Visible = false;
@@ -114,12 +114,11 @@ public partial class SalaryDetails_SalaryDetails : BasePage
                 rbnValue1.Visible = false;
                 rbnValue2.Visible = false;
                 rbnValue3.Visible = false;
-                hdn80CCC.Value = "0";
                 // When the combined group deductible has already reached exactly 150,000, the
                 // hidden field is blanked so no further deduction under this section is carried.
                 // The value is read from hdn80CrelatedDedAmt, so LoadChapterVIADetails must fill
                 // it before LoadDetail runs.
-                hdn80CCC.Value = ExtMetClass.FormatString(Convert.ToString(Convert.ToDouble(hdn80CrelatedDedAmt.Value) == 150000 ? string.Empty : Convert.ToString(chapterVIADetails.DeductibleAmount)));
+                hdn80CCC.Value = ExtMetClass.FormatString(Convert.ToDouble(hdn80CrelatedDedAmt.Value) == 150000 ? string.Empty : Convert.ToString(chapterVIADetails.DeductibleAmount));
                 break;
             case "80CCD":
             case "80CCD(1)":
@@ -127,10 +126,9 @@ public partial class SalaryDetails_SalaryDetails : BasePage
                 rbnValue1.Visible = false;
                 rbnValue2.Visible = false;
                 rbnValue3.Visible = false;
-                hdn80CCD.Value = "0";
                 // Same rule as the 80CCC case: a combined deduction of exactly 150,000 blanks this
                 // section's carried value.
-                hdn80CCD.Value = ExtMetClass.FormatString(Convert.ToString(Convert.ToDouble(hdn80CrelatedDedAmt.Value) == 150000 ? string.Empty : Convert.ToString(chapterVIADetails.DeductibleAmount)));
+                hdn80CCD.Value = ExtMetClass.FormatString(Convert.ToDouble(hdn80CrelatedDedAmt.Value) == 150000 ? string.Empty : Convert.ToString(chapterVIADetails.DeductibleAmount));
                 break;
 
             case "80D":
@@ -181,7 +179,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
                 rbnValue1.Visible = true;
                 rbnValue2.Visible = true;
                 // The third 80DDB option is shown only for financial years up to 2017.
-                rbnValue3.Visible = Common.ConvertToInt(SessionHelper.Current.FinYear) <= 2017 ? true : false;
+                rbnValue3.Visible = Common.ConvertToInt(SessionHelper.Current.FinYear) <= 2017;
                 if (txtQualifyingAmount.Text == "40000")
                 {
                     rbnValue1.Checked = true;
@@ -233,21 +231,21 @@ public partial class SalaryDetails_SalaryDetails : BasePage
             // Sections 3, 4 and 20 form the combined savings group. Their gross, qualifying and
             // deductible amounts are summed into hidden fields so the 150,000 ceiling applies to
             // the group as a whole rather than to each section.
-            hdn80CrelatedGrossAmt.Value = items.Where(item => (item.SalarySectionID == 3 || item.SalarySectionID == 4 || item.SalarySectionID == 20)).Sum<ChapterVIADetails>(item => item.GrossAmount).ToString();
-            hdn80CrelatedQalAmt.Value = items.Where(item => (item.SalarySectionID == 3 || item.SalarySectionID == 4 || item.SalarySectionID == 20)).Sum<ChapterVIADetails>(item => item.QualifyingAmount).ToString();
-            hdn80CrelatedDedAmt.Value = items.Where(item => (item.SalarySectionID == 3 || item.SalarySectionID == 4 || item.SalarySectionID == 20)).Sum<ChapterVIADetails>(item => item.DeductibleAmount).ToString();
+            hdn80CrelatedGrossAmt.Value = items.Where(item => (item.SalarySectionID == 3 || item.SalarySectionID == 4 || item.SalarySectionID == 20)).Sum(item => item.GrossAmount).ToString();
+            hdn80CrelatedQalAmt.Value = items.Where(item => (item.SalarySectionID == 3 || item.SalarySectionID == 4 || item.SalarySectionID == 20)).Sum(item => item.QualifyingAmount).ToString();
+            hdn80CrelatedDedAmt.Value = items.Where(item => (item.SalarySectionID == 3 || item.SalarySectionID == 4 || item.SalarySectionID == 20)).Sum(item => item.DeductibleAmount).ToString();
             // The group qualifying and deductible totals are clamped to 150,000 after summing. For
             // example, 120,000 + 50,000 = 170,000 is stored as 150,000. Gross is left unclamped.
             hdn80CrelatedQalAmt.Value = Convert.ToDouble(hdn80CrelatedQalAmt.Value) > 150000 ? "150000" : hdn80CrelatedQalAmt.Value;
             hdn80CrelatedDedAmt.Value = Convert.ToDouble(hdn80CrelatedDedAmt.Value) > 150000 ? "150000" : hdn80CrelatedDedAmt.Value;
 
 
-            txtTotalGross.Text = items.Sum<ChapterVIADetails>(item => item.GrossAmount).ToString();
+            txtTotalGross.Text = items.Sum(item => item.GrossAmount).ToString();
             // Qualifying and deductible totals add the uncapped sections to the capped group
             // figure, so the group is never counted twice. Gross total sums every section with no
             // cap.
-            txtTotalQualifying.Text = (items.Where(item => (item.SalarySectionID != 3 && item.SalarySectionID != 4 && item.SalarySectionID != 20)).Sum<ChapterVIADetails>(item => item.QualifyingAmount) + Convert.ToDouble(hdn80CrelatedQalAmt.Value)).ToString();
-            txtTotalDeductible.Text = (items.Where(item => (item.SalarySectionID != 3 && item.SalarySectionID != 4 &&  item.SalarySectionID != 20)).Sum<ChapterVIADetails>(item => item.DeductibleAmount) + Convert.ToDouble(hdn80CrelatedDedAmt.Value)).ToString();
+            txtTotalQualifying.Text = (items.Where(item => (item.SalarySectionID != 3 && item.SalarySectionID != 4 && item.SalarySectionID != 20)).Sum(item => item.QualifyingAmount) + Convert.ToDouble(hdn80CrelatedQalAmt.Value)).ToString();
+            txtTotalDeductible.Text = (items.Where(item => (item.SalarySectionID != 3 && item.SalarySectionID != 4 &&  item.SalarySectionID != 20)).Sum(item => item.DeductibleAmount) + Convert.ToDouble(hdn80CrelatedDedAmt.Value)).ToString();
 
             int sectionID = Convert.ToInt32(cmbSection.SelectedItem.Value);
             int index = items.FindIndex(item => item.SalarySectionID == sectionID);
@@ -347,8 +345,8 @@ public partial class SalaryDetails_SalaryDetails : BasePage
                     txtSAFName.Text = item.superannuationName.ToString();
                     // A stored date equal to either default sentinel date is shown as blank.
                     // Comparison is by dd/MM/yyyy text, so any time part is ignored.
-                    txtSAFContributionFrom.Text = Convert.ToDateTime(item.ContributionFrom).ToString("dd/MM/yyyy") == Convert.ToDateTime(Common.DefaultDate).ToString("dd/MM/yyyy") ? "" : (Convert.ToDateTime(item.ContributionFrom).ToString("dd/MM/yyyy") == Convert.ToDateTime(Common.DefaultDateF15GH).ToString("dd/MM/yyyy") ? "" : Convert.ToDateTime(item.ContributionFrom).ToString("dd/MM/yyyy"));
-                    txtSAFContributionTo.Text = Convert.ToDateTime(item.ContributionTo).ToString("dd/MM/yyyy") == Convert.ToDateTime(Common.DefaultDate).ToString("dd/MM/yyyy") ? "" : (Convert.ToDateTime(item.ContributionTo).ToString("dd/MM/yyyy") == Convert.ToDateTime(Common.DefaultDateF15GH).ToString("dd/MM/yyyy") ? "" : Convert.ToDateTime(item.ContributionTo).ToString("dd/MM/yyyy"));
+                    txtSAFContributionFrom.Text = item.ContributionFrom.ToString("dd/MM/yyyy") == Common.DefaultDate.ToString("dd/MM/yyyy") ? "" : (item.ContributionFrom.ToString("dd/MM/yyyy") == Common.DefaultDateF15GH.ToString("dd/MM/yyyy") ? "" : item.ContributionFrom.ToString("dd/MM/yyyy"));
+                    txtSAFContributionTo.Text = item.ContributionTo.ToString("dd/MM/yyyy") == Common.DefaultDate.ToString("dd/MM/yyyy") ? "" : (item.ContributionTo.ToString("dd/MM/yyyy") == Common.DefaultDateF15GH.ToString("dd/MM/yyyy") ? "" : item.ContributionTo.ToString("dd/MM/yyyy"));
                     // Zero numeric values are shown as blank, matching the save path, which turns
                     // blank back into 0.
                     txtSAFContributionRepaid.Text = item.ContributionRepaid.ToString() == "0" ? "" : item.ContributionRepaid.ToString();

@@ -169,7 +169,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
 
             Load80CDetails();
 
-            txtTotalTaxableIncome.Text = (objSalary.TotalTaxableIncome).ToString();
+            txtTotalTaxableIncome.Text = objSalary.TotalTaxableIncome.ToString();
             txtCreditUS87A.Text = ExtMetClass.FormatString(Convert.ToString(objSalary.CreditUS87A));
             txtTaxOnTotalIncome.Text = ExtMetClass.FormatString(Convert.ToString(objSalary.TaxOnTotalIncome));
             txtSurcharge.Text = ExtMetClass.FormatString(Convert.ToString(objSalary.Surcharge));
@@ -213,20 +213,18 @@ public partial class SalaryDetails_SalaryDetails : BasePage
 
             // The hidden total and the 284b fields are copied from the text of the combined
             // totals, so they must be set after those totals are filled.
-            hdnTotalTDS.Value = Convert.ToString(txtTotalDedDetailsTotal.Text);
+            hdnTotalTDS.Value = txtTotalDedDetailsTotal.Text;
 
             //284b
-            txtTDSITDeducted.Text = ExtMetClass.FormatString(Convert.ToString(txtTotalDedDetailsIncTax.Text));
-            txtTDSSurchargeDeducted.Text = ExtMetClass.FormatString(Convert.ToString(txtTotalDedDetailsSurcharge.Text));
-            txtEducationCessDeducted.Text = ExtMetClass.FormatString(Convert.ToString(txtTotalDedDetailsCess.Text));
-            txtTotalTDS.Text = ExtMetClass.FormatString(Convert.ToString(txtTotalDedDetailsTotal.Text)); ;
-
-            double taxPayRefund = 0;
+            txtTDSITDeducted.Text = ExtMetClass.FormatString(txtTotalDedDetailsIncTax.Text);
+            txtTDSSurchargeDeducted.Text = ExtMetClass.FormatString(txtTotalDedDetailsSurcharge.Text);
+            txtEducationCessDeducted.Text = ExtMetClass.FormatString(txtTotalDedDetailsCess.Text);
+            txtTotalTDS.Text = ExtMetClass.FormatString(txtTotalDedDetailsTotal.Text);
 
             // The difference is rounded to the nearest multiple of ten, e.g. net tax 12,345 minus
             // TDS 10,000 gives 2,345, /10 = 234.5, which Math.Round (banker's rounding) takes to
             // 234, so 2,340; 12,355 minus 10,000 gives 236 and so 2,360.
-            taxPayRefund = Math.Round((Common.ConvertToDouble(txtNetTaxPayable.Text) - Common.ConvertToDouble(txtTotalTDS.Text)) / 10) * 10;
+            double taxPayRefund = Math.Round((Common.ConvertToDouble(txtNetTaxPayable.Text) - Common.ConvertToDouble(txtTotalTDS.Text)) / 10) * 10;
 
             // Negative means a refund and is shown in brackets without the sign; zero is shown as
             // "(NIL)"; anything else is shown as the plain amount.
@@ -339,13 +337,11 @@ public partial class SalaryDetails_SalaryDetails : BasePage
             txtTDSITDeducted.Text = (objDeduction != null) ? ExtMetClass.FormatString(Convert.ToString(objDeduction.IncomeTax)) : string.Empty;
             txtTDSSurchargeDeducted.Text = (objDeduction != null) ? ExtMetClass.FormatString(Convert.ToString(objDeduction.Surcharge)) : string.Empty;
             txtEducationCessDeducted.Text = (objDeduction != null) ? ExtMetClass.FormatString(Convert.ToString(objDeduction.EducationCess)) : string.Empty;
-            txtTotalTDS.Text = ExtMetClass.FormatString(Convert.ToString(txtTotalDedDetailsTotal.Text));
-
-            double taxPayRefund = 0;
+            txtTotalTDS.Text = ExtMetClass.FormatString(txtTotalDedDetailsTotal.Text);
 
             // Net tax payable was just emptied, so it converts as nothing and the result is only
             // the rounded negative of tax withheld, shown as a refund or NIL.
-            taxPayRefund = Math.Round((Common.ConvertToDouble(txtNetTaxPayable.Text) - Common.ConvertToDouble(txtTotalTDS.Text)) / 10) * 10;
+            double taxPayRefund = Math.Round((Common.ConvertToDouble(txtNetTaxPayable.Text) - Common.ConvertToDouble(txtTotalTDS.Text)) / 10) * 10;
 
             if (taxPayRefund < 0)
             {

@@ -31,8 +31,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
             mvwSalaryDetails.ActiveViewIndex = mvwSalaryDetails.Views.IndexOf(vwReliefUS89);
             ddlReliefFinYear.Focus();
 
-            List<ReliefUS89FinancialYears> finYearList = new List<ReliefUS89FinancialYears>();
-            finYearList = new SalaryDetailsFacade().GetReliefUS89FinancialYears();
+            List<ReliefUS89FinancialYears> finYearList = new SalaryDetailsFacade().GetReliefUS89FinancialYears();
 
             var toBindList = (from reliefUS89 in finYearList
                               select new { reliefUS89.DisplayFinYear, reliefUS89.FinYear }).ToList();
@@ -124,7 +123,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
 
                     // The total field becomes editable again only when the last relief row has
                     // been deleted.
-                    txtReliefUnderSection89.Enabled = (rptrRelief.Items.Count > 0 ? false : true);
+                    txtReliefUnderSection89.Enabled = rptrRelief.Items.Count == 0;
                     break;
             }
         }
@@ -161,7 +160,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
                 Section10DetailsList.Where(cvia => cvia.SalaryDetailRowNo == SalaryDetailRowNo).ToList().ForEach(item => item.SalarySectionID = Common.ConvertToInt(ddlEASectionName.SelectedValue));
                 Section10DetailsList.Where(cvia => cvia.SalaryDetailRowNo == SalaryDetailRowNo).ToList().ForEach(item => item.SalarySectionName = ddlEASectionName.SelectedItem.Text);
                 Section10DetailsList.Where(cvia => cvia.SalaryDetailRowNo == SalaryDetailRowNo).ToList().ForEach(item => item.Amount = Common.ConvertToDouble(txtEAAmount.Text));
-                Section10DetailsList.Where(cvia => cvia.SalaryDetailRowNo == SalaryDetailRowNo).ToList().ForEach(item => item.Remarks = txtEARemarks.Text.ToString());
+                Section10DetailsList.Where(cvia => cvia.SalaryDetailRowNo == SalaryDetailRowNo).ToList().ForEach(item => item.Remarks = txtEARemarks.Text);
             }
             else
             {
@@ -174,7 +173,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
                     SalaryDetailID = Common.ConvertToInt(hdnSalaryDetID.Value),
                     SalarySectionName = ddlEASectionName.SelectedItem.Text,
                     Amount = Common.ConvertToDouble(txtEAAmount.Text),
-                    Remarks = txtEARemarks.Text.ToString()
+                    Remarks = txtEARemarks.Text
                 });
             }
         }
@@ -294,7 +293,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
         rptrRelief.DataBind();
 
         // Loaded rows lock the total field, since the total then comes from these rows.
-        txtReliefUnderSection89.Enabled = (ReliefUS89DetailsList.Count > 0 ? false : true);
+        txtReliefUnderSection89.Enabled = ReliefUS89DetailsList.Count == 0;
 
 
         if (ViewState["ReliefUS89Details"] != null)
@@ -334,9 +333,9 @@ public partial class SalaryDetails_SalaryDetails : BasePage
         // IndexOutOfRangeException, and a null args throws before any lookup.
         string[] argsSeparated = args.Split('@');
         string resultString = "";
-        finYearID = Common.ConvertToInt(argsSeparated[0].ToString());
-        deducteeTypeID = Common.ConvertToInt(argsSeparated[1].ToString());
-        section = Common.ConvertToInt(argsSeparated[2].ToString());
+        finYearID = Common.ConvertToInt(argsSeparated[0]);
+        deducteeTypeID = Common.ConvertToInt(argsSeparated[1]);
+        section = Common.ConvertToInt(argsSeparated[2]);
         
         // Deductee types 1 and 2 map to categories 3 and 4; any other type takes its category from
         // the section, so section 0 gives category 1 and section 1 gives category 2.

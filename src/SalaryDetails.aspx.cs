@@ -58,7 +58,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
                 rowSD.Visible = true;
             
             }
-            IsPensioner = Decrypt_Query_String_Master(Request.QueryString["ID"]) == null ? false : true;
+            IsPensioner = Decrypt_Query_String_Master(Request.QueryString["ID"]) != null;
             (Page.Master as SaralTDS).PanelHeader = "Form24Q -> Quarter4 -> Salary Details";
             hdnFinYear.Value = SessionHelper.Current.FinYear;
             rowCreditUS87A.Visible = Jalsano.Framework.Common.ConvertToInt(hdnFinYear.Value) >= 2013;
@@ -105,7 +105,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
 
             ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "ShowHideControls", "ShowHideControls();", true);
         }
-        IsPensioner = Decrypt_Query_String_Master(Request.QueryString["ID"]) == null ? false : true;
+        IsPensioner = Decrypt_Query_String_Master(Request.QueryString["ID"]) != null;
 
         PrepareAutoCompleteParameterList();
         btnMoreDetails.Visible = Convert.ToInt32(SessionHelper.Current.FinYear) >= 2013;
@@ -245,7 +245,7 @@ public partial class SalaryDetails_SalaryDetails : BasePage
             if (FindString("µSALDETAILUPDµ") && hdnSalaryDetID.Value != "-1")
             {
                 new DeductorFacade().SaveDataAudit("SALDETAILUPD",
-                                                        SessionHelper.Current.AuthenticationService.AuthenticatedUser.UserID, "Salary Detail Changed for, " + txtName.Text.ToString(),
+                                                        SessionHelper.Current.AuthenticationService.AuthenticatedUser.UserID, "Salary Detail Changed for, " + txtName.Text,
                                                         SessionHelper.Current.SelectedBranchID);
             }
             ShowAlertMessage("Record saved successfully.");
